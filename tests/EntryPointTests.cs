@@ -21,8 +21,9 @@ public class EntryPointTests
     {
         File.WriteAllText("NewPayConfig.json", "{\"UserToken\":\"t7\"}");
         var log = Run(() => (Guid.Empty, "Bar"));
-        Assert.Matches("(?s)opened.*\"t7\".*WARN Start project:\"iiko-fps\".*NewPay stopped.*closed", log);
+        Assert.Matches("(?s)opened.*running.*WARN Start project:\"iiko-fps\".*NewPay stopped.*closed", log);
         Assert.DoesNotContain("ERROR", log);
+        Assert.DoesNotContain("t7", log);
     }
 
     [Fact]

@@ -74,7 +74,7 @@ namespace Plugin
             try
             {
                 var config = ConfigManager.NewPayConfigLoad();
-                item.DefaultTags.Add("UserToken", config.UserToken);   
+                item.DefaultTags.Add("UserToken", Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(config.UserToken))));   
             }
             catch (Exception e)
             {

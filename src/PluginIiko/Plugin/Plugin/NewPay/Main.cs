@@ -8,7 +8,7 @@ namespace Plugin.NewPay
     {
         public static void Run(Stack<IDisposable> subscriptions)
         {
-            Log.Information("NewPay running, user token {UserToken}", PluginContext.Config.UserToken);
+            Log.Information("NewPay running");
         }
 
         public static void Stop()

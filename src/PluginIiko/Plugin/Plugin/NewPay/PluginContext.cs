@@ -4,11 +4,9 @@ namespace Plugin.NewPay
 {
     public static class PluginContext
     {
-        public static NewPayConfig Config { get; private set; }
-
         public static void Initialize()
         {
-            Config = ConfigManager.NewPayConfigLoad();
+            ConfigManager.NewPayConfigLoad();
         }
     }
 }
